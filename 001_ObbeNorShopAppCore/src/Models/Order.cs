@@ -17,6 +17,8 @@ namespace ObbeNor.ShopApp.Core.Models
         private OrderStatus _Status;
         private float _Amount;
         private DateTime _FinishTime;
+        private float _Lat;
+        private float _Lng;
 
         public Order()
 	    {
@@ -66,6 +68,18 @@ namespace ObbeNor.ShopApp.Core.Models
         {
             get { return _FinishTime; }
             set { _FinishTime = value; RaisePropertyChanged(() => FinishTime); }
+        }
+
+        public float Lat
+        {
+            get { return _Lat; }
+            set { _Lat = value; RaisePropertyChanged(() => Lat); }
+        }
+
+        public float Lng
+        {
+            get { return _Lng; }
+            set { _Lng = value; RaisePropertyChanged(() => Lng); }
         }
     }
 }

@@ -14,5 +14,9 @@ namespace ObbeNor.ShopApp.Core.Services
         /// Settable, unlike Settings, which changes only through SaveSettings.
         /// </summary>
         Order SelectedOrder { get; set; }
+
+        Order NewOrder { get; set; }
+
+        System.Exception CurrentException { get; set; }
     }
 }

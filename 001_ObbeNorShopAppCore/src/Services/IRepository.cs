@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+
 namespace ObbeNor.ShopApp.Core.Services
 {
 	/// <summary>
@@ -9,5 +11,7 @@ namespace ObbeNor.ShopApp.Core.Services
 		/// Orders is the only store exposed here.
 		/// </summary>
 		IOrdersRepository Orders { get; }
+
+		Task Logout();
 	}
 }

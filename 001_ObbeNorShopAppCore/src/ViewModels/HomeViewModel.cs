@@ -69,6 +69,8 @@ namespace ObbeNor.ShopApp.Core.ViewModels
 		{
 			base.Start();
 
+			RefreshOrders();
+
 			StartNewSearchCommand.Execute(null);
 			Mvx.Resolve<IPlatform>().RegisterForPushNotifications();
 			Mvx.Resolve<IWebSockets>().OpenSocket();
@@ -128,7 +130,8 @@ namespace ObbeNor.ShopApp.Core.ViewModels
 			try
 			{
 				IsBusy = true;
-				orders = await _Repository.GetOrders();
+				await _Repository.Orders.LoadAsync();
+				orders = await _Repository.Orders.GetAll();
 			}
 			catch(Exception e)
 			{

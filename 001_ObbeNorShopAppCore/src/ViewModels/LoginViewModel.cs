@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows.Input;
 
 using Cirrious.MvvmCross.ViewModels;
@@ -71,6 +72,19 @@ namespace ObbeNor.ShopApp.Core.ViewModels
 					_UseProductionServiceCommand = new MvxCommand<Boolean> (production => _ServerAPI.UsingProductionService = production);
 				}
 				return _UseProductionServiceCommand;
+			}
+		}
+
+		async Task LoginAsync ()
+		{
+			try {
+				IsBusy = true;
+				await _ServerAPI.LoginAsync (Login, Password);
+				ShowViewModel<HomeViewModel> ();
+			} catch (Exception e) {
+				ReportError (e);
+			} finally {
+				IsBusy = false;
 			}
 		}
 

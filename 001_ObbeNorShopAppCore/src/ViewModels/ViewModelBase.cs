@@ -290,9 +290,9 @@ namespace ObbeNor.ShopApp.Core.ViewModels
 				{
 					// Non-reportable errors are all shown as a generic server connection alert.
 					ShowViewModel<AlertViewModel>(new {
-						Caption = GetLocalizedString("Common.Error"),
+						Title = GetLocalizedString("Common.Error"),
 						Message = GetLocalizedString("Error.ServerConnection"),
-						OkText = GetLocalizedString("Common.OK")
+						ConfirmTitle = GetLocalizedString("Common.OK")
 					});
 				}
 
@@ -307,7 +307,7 @@ namespace ObbeNor.ShopApp.Core.ViewModels
 
 		protected void ReportMessage(string title, string message, UserMessageType messageType)
 		{
-			ShowViewModel<AlertViewModel>(new { Caption = title, Message = message, MessageType = messageType.ToString() });
+			ShowViewModel<AlertViewModel>(new { Title = title, Message = message, MessageType = messageType.ToString() });
 		}
 
 		private class ViewModelSubscription

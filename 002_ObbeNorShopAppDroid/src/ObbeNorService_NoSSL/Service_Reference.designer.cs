@@ -1,3 +1,4 @@
+using ObbeNor.ShopApp.Droid.GoServiceNoSSL;
 namespace ObbeNor.ShopApp.Droid.ObbeNorService_NoSSL {
     /// <remarks/>
     public delegate void authorizationCompletedEventHandler(object sender, authorizationCompletedEventArgs args);

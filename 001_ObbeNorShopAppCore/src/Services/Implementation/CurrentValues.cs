@@ -111,5 +111,15 @@ namespace ObbeNor.ShopApp.Core.Services.Implementation
 			get;
 			set;
 		}
+
+		public Order NewOrder {
+			get;
+			set;
+		}
+
+		public Exception CurrentException {
+			get;
+			set;
+		}
 	}
 }

@@ -140,6 +140,9 @@ namespace ObbeNor.ShopApp.Core.Services.Implementation
 
         public async Task SignOut()
         {
+            _CurrentValues.Settings.UserProfileToken = null;
+            _CurrentValues.Settings.UserId = null;
+            _CurrentValues.SaveSettings(_CurrentValues.Settings);
         }
 
         private async Task<T> StartTaskAfterDelay<T>(int delayMs, Func<T> task)

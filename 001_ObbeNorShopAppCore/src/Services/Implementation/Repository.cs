@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using ObbeNor.ShopApp.Core.Services;
 
 namespace ObbeNor.ShopApp.Core.Services.Implementation
@@ -29,6 +30,11 @@ namespace ObbeNor.ShopApp.Core.Services.Implementation
             {
                 return _OrdersRepository;
             }
+        }
+
+        public Task Logout()
+        {
+            return _ServerApi.SignOut();
         }
 
         #endregion
