@@ -29,6 +29,7 @@ namespace ObbeNor.ShopApp.Droid
             // Registered before App.Initialize runs, so the core's services can resolve them.
             Mvx.LazyConstructAndRegisterSingleton<IPlatform, Platform>();
             Mvx.LazyConstructAndRegisterSingleton<IServerApi, DummyServerApi>();
+            Mvx.RegisterSingleton<ISocketIO>(() => new SocketIO(ApplicationContext.GetString(Resource.String.socket_server_url)));
 
             base.InitializeFirstChance();
         }

@@ -1,5 +1,6 @@
 // Stand-in for the Google Play services push client (Android.Gms.Gcm): this install's registration token. Written from its callers.
 using System;
+using System.Buffers.Text;
 using System.IO;
 using System.Security.Cryptography;
 using Android.App;
@@ -8,31 +9,23 @@ namespace Android.Gms.Gcm
 {
 	public class GoogleCloudMessaging : Java.Lang.Object
 	{
-		private static readonly object _Lock = new object();
+		private static readonly object _Lock = new();
+		private GoogleCloudMessaging() { }
+		public static GoogleCloudMessaging GetInstance(Android.Content.Context context) => new();
 
-		private GoogleCloudMessaging()
-		{
-		}
-
-		public static GoogleCloudMessaging GetInstance(Android.Content.Context context)
-		{
-			return new GoogleCloudMessaging();
-		}
-
-		/// <summary>This install's registration token: made once at random, kept under DataDirectory, the same on every later call.</summary>
 		public string Register(params string[] senderIds)
 		{
-			if (senderIds == null || senderIds.Length == 0)
+			if (senderIds is not { Length: > 0 })
 				throw new ArgumentException("No sender id given.", nameof(senderIds));
 			string path = Path.Combine(ActivityThread.DataDirectory, "gcm", "registration_id");
 			lock (_Lock)
 			{
-				if (File.Exists(path))
-					return File.ReadAllText(path).Trim();
-				string token = "APA91b" + Convert.ToBase64String(RandomNumberGenerator.GetBytes(96)).Replace('+', '-').Replace('/', '_').TrimEnd('=');
-				Directory.CreateDirectory(Path.GetDirectoryName(path));
-				File.WriteAllText(path, token);
-				return token;
+				if (!File.Exists(path))
+				{
+					Directory.CreateDirectory(Path.GetDirectoryName(path));
+					File.WriteAllText(path, "APA91b" + Base64Url.EncodeToString(RandomNumberGenerator.GetBytes(96)));
+				}
+				return File.ReadAllText(path).Trim();
 			}
 		}
 	}

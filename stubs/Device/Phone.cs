@@ -1,21 +1,22 @@
-// Stand-in for an Android phone and MvvmCross's Android data binding: the phone that boots the app, draws its top activity as text and takes typed commands.
+// Stand-in for an Android phone and MvvmCross's Android data binding: the phone that boots the app on its UI thread, draws its top activity as text and takes typed commands.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using System.Xml.Linq;
 using Android.App;
 using Android.Content;
+using Android.Runtime;
 using Cirrious.MvvmCross.Droid.Views;
 using Cirrious.MvvmCross.ViewModels;
 
 namespace Device
 {
-	/// <summary>A command the phone cannot carry out: unknown, or nothing bound where it points.</summary>
+	// A command the phone cannot carry out: unknown, or nothing bound where it points.
 	public class DeviceCommandException : InvalidOperationException
 	{
 		public DeviceCommandException(string message) : base(message)
@@ -23,485 +24,342 @@ namespace Device
 		}
 	}
 
-	/// <summary>
-	/// The phone: one UI thread (ActivityThread.UiContext), the app booted as Android would, its top
-	/// activity drawn from the layout's local:MvxBind bindings, and the typed commands.
-	/// </summary>
 	public sealed class Phone : IDisposable
 	{
-		public const string AppAssemblyName = "ObbeNor.ShopApp.Droid";
-		public const string Help = "Commands: Path=text (set a bound Text) | tap Path (a bound Click) | tap Path N (item N of the list bound at Path) | back | home | resume | start ViewName | wait MS | quit";
-
+		private static readonly Assembly _App = Assembly.Load("ObbeNor.ShopApp.Droid");
 		private readonly UiThread _Ui = new UiThread();
-		/// <summary>Each CheckBox's own checked state, by activity and widget key.</summary>
-		private readonly ConditionalWeakTable<Activity, Dictionary<string, bool>> _Checked = new ConditionalWeakTable<Activity, Dictionary<string, bool>>();
+		// A CheckBox's own checked state, by activity, element and data context.
+		private readonly Dictionary<(Activity, XElement, object), bool> _Checked = new Dictionary<(Activity, XElement, object), bool>();
 
 		public Phone()
 		{
 			ActivityThread.UiContext = _Ui;
 		}
 
-		public SynchronizationContext UiContext
-		{
-			get { return _Ui; }
-		}
+		public SynchronizationContext UiContext => _Ui;
 
-		public Activity Top
-		{
-			get { return ActivityThread.Top; }
-		}
+		public Activity Top => ActivityThread.Top;
 
-		/// <summary>The top activity's view model, or null.</summary>
-		public IMvxViewModel ViewModel
-		{
-			get
-			{
-				var activity = Top as MvxActivity;
-				return activity == null ? null : activity.ViewModel;
-			}
-		}
+		public IMvxViewModel ViewModel => (Top as MvxActivity)?.ViewModel;
 
-		/// <summary>The exceptions that escaped the app's code on the UI thread, oldest first.</summary>
-		public IReadOnlyList<Exception> UnhandledExceptions
-		{
-			get { return _Ui.UnhandledExceptions; }
-		}
+		// The exceptions that escaped the app's code on the UI thread, oldest first.
+		public IReadOnlyList<Exception> UnhandledExceptions => _Ui.UnhandledExceptions;
 
-		/// <summary>
-		/// Creates the [Application] class of the app and its OnCreate, then starts the MainLauncher
-		/// activity; returns when the UI thread has nothing more to do (at most 10 s).
-		/// </summary>
+		// Creates the [Application] class and its OnCreate, starts the MainLauncher activity and waits for idle.
 		public void Boot()
 		{
-			Assembly app = Assembly.Load(new AssemblyName(AppAssemblyName));
-			Type applicationType = app.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.IsDefined(typeof(ApplicationAttribute), false)) ?? typeof(Application);
-			Type launcher = ActivityThread.FindMainLauncher(app);
-			if (launcher == null)
-			{
-				throw new InvalidOperationException("No activity with [Activity(MainLauncher = true)] in " + AppAssemblyName);
-			}
-			_Ui.Invoke(() =>
-			{
-				Application application = ActivityThread.StartApplication(applicationType);
-				ActivityThread.StartActivity(new Intent(application, launcher));
-			});
+			Type application = _App.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.IsDefined(typeof(ApplicationAttribute), false)) ?? typeof(Application);
+			Run(() => ActivityThread.StartActivity(new Intent(ActivityThread.StartApplication(application), ActivityThread.FindMainLauncher(_App))));
 			WaitForIdle(10000);
 		}
 
-		/// <summary>A restart of the device program: activities and app forgotten, then booted again; settings stay in DataDirectory.</summary>
+		// A restart of the device program: activities and app forgotten; settings stay in DataDirectory.
 		public void Restart()
 		{
 			WaitForIdle();
-			_Ui.Invoke(ActivityThread.Reset);
+			Run(ActivityThread.Reset);
 			Boot();
 		}
 
-		/// <summary>Waits until the UI thread has nothing queued or running; false on timeout.</summary>
-		public bool WaitForIdle(int timeoutMs = 5000)
-		{
-			return _Ui.WaitForIdle(timeoutMs);
-		}
+		public bool WaitForIdle(int timeoutMs = 5000) => _Ui.WaitForIdle(timeoutMs);
 
-		/// <summary>Polls the condition on the UI thread every 20 ms; a condition that throws counts as false.</summary>
+		// Polls the condition on the UI thread; one that throws counts as false.
 		public bool WaitUntil(Func<bool> condition, int timeoutMs)
 		{
-			var clock = System.Diagnostics.Stopwatch.StartNew();
+			long end = Environment.TickCount64 + timeoutMs;
 			while (true)
 			{
-				bool met;
 				try
 				{
-					met = _Ui.Invoke(condition);
+					if (Run(condition))
+						return true;
 				}
-				catch (ObjectDisposedException)
+				catch (Exception e) when (!(e is ObjectDisposedException))
 				{
-					throw;
 				}
-				catch (Exception)
-				{
-					met = false;
-				}
-				if (met)
-				{
-					return true;
-				}
-				if (clock.ElapsedMilliseconds >= timeoutMs)
-				{
+				if (Environment.TickCount64 >= end)
 					return false;
-				}
 				Thread.Sleep(20);
 			}
 		}
 
-		/// <summary>Runs on the UI thread and waits; its exception goes to the caller.</summary>
-		public T Run<T>(Func<T> function)
-		{
-			return _Ui.Invoke(function);
-		}
+		public T Run<T>(Func<T> function) => _Ui.Invoke(function);
 
-		public void Run(Action action)
-		{
-			_Ui.Invoke(action);
-		}
+		public void Run(Action action) => _Ui.Invoke(action);
 
-		/// <summary>
-		/// Runs one command line (see Help) on the UI thread, after the UI thread is idle, and waits
-		/// for it to be idle again. A command the phone cannot carry out throws
-		/// DeviceCommandException; the app's own exceptions go to its unhandled exception handler.
-		/// </summary>
+		// Runs one command line on the UI thread between waits for idle; the app's own exceptions go to its handler.
 		public void Execute(string line)
 		{
-			line = (line ?? string.Empty).Trim();
-			if (line.Length == 0)
-			{
-				return;
-			}
-			string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-			string verb = words[0].ToLowerInvariant();
-			if (verb == "wait")
-			{
-				int ms;
-				if (words.Length != 2 || !int.TryParse(words[1], out ms) || ms < 0)
-				{
-					throw new DeviceCommandException("Usage: wait MS");
-				}
-				if (_Ui.IsCurrent)
-				{
-					throw new DeviceCommandException("wait cannot run on the UI thread");
-				}
+			string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 2 && words[0] == "wait" && int.TryParse(words[1], out int ms))
 				Thread.Sleep(ms);
-				return;
-			}
-			Action action = Parse(line, verb, words);
-			if (!_Ui.IsCurrent)
+			else if (words.Length > 0)
 			{
 				WaitForIdle();
-			}
-			_Ui.Invoke(action);
-			if (!_Ui.IsCurrent)
-			{
+				Run(() => Command(line.Trim(), words));
 				WaitForIdle();
 			}
 		}
 
-		private Action Parse(string line, string verb, string[] words)
+		private void Command(string line, string[] words)
 		{
-			switch (verb)
+			Activity top = Top;
+			object context = (top as MvxActivity)?.DataContext;
+			switch (words[0])
 			{
-				case "tap":
-					if (words.Length == 2)
-					{
-						return () => Tap(words[1]);
-					}
-					int number;
-					if (words.Length == 3 && int.TryParse(words[2], out number))
-					{
-						return () => TapItem(words[1], number);
-					}
-					throw new DeviceCommandException("Usage: tap Path, or tap Path N");
 				case "back":
-					return ActivityThread.Back;
+					ActivityThread.Back();
+					return;
 				case "home":
-					return ActivityThread.Pause;
+					ActivityThread.Pause();
+					return;
 				case "resume":
-					return ActivityThread.Resume;
-				case "start":
-					if (words.Length != 2)
-					{
-						throw new DeviceCommandException("Usage: start ViewName");
-					}
-					return () => Start(words[1]);
+					ActivityThread.Resume();
+					return;
+				case "start" when words.Length == 2:
+					Type view = _App.GetTypes().FirstOrDefault(t => t.Name == words[1] && typeof(Activity).IsAssignableFrom(t));
+					ActivityThread.StartActivity(new Intent(ActivityThread.Application, view ?? throw new DeviceCommandException("No activity " + words[1])));
+					return;
+				case "tap" when words.Length == 2:
+					XElement button = Find(top, "Click", words[1], out string click);
+					object parameter = null;
+					if (button.Name.LocalName == "CheckBox")
+						parameter = _Checked[(top, button, context)] = !IsChecked(top, button, context);
+					RunCommand(context, click, parameter);
+					return;
+				case "tap" when words.Length == 3 && int.TryParse(words[2], out int number):
+					XElement list = Find(top, "ItemsSource", words[1], out string source);
+					List<object> items = Layouts.Items(context, source);
+					if (number < 1 || number > items.Count || !Layouts.Bindings(list).TryGetValue("ItemClick", out string itemClick))
+						throw new DeviceCommandException("No item " + number + " to tap in " + source);
+					RunCommand(context, itemClick, items[number - 1]);
+					return;
 			}
 			int equals = line.IndexOf('=');
-			string path = equals < 0 ? string.Empty : line.Substring(0, equals).Trim();
-			if (path.Length > 0 && path.IndexOfAny(new[] { ' ', '\t' }) < 0)
-			{
-				string text = line.Substring(equals + 1);
-				return () => SetText(path, text);
-			}
-			throw new DeviceCommandException("Unknown command '" + line + "'. " + Help);
+			if (equals < 1)
+				throw new DeviceCommandException("Unknown command " + line);
+			Find(top, "Text", line.Substring(0, equals).Trim(), out string path);
+			Layouts.Set(context, path, line.Substring(equals + 1));
 		}
 
-		/// <summary>The top activity as text: its class name, then each bound widget of its layout.</summary>
-		public string Render()
+		// The top activity's widget bound with target to path (ignoring case), and the path as bound.
+		private static XElement Find(Activity top, string target, string path, out string bound)
 		{
-			return _Ui.Invoke(() =>
-			{
-				Activity top = ActivityThread.Top;
-				if (top == null)
-				{
-					return "(no activity)";
-				}
-				var text = new StringBuilder(top.GetType().Name);
-				string problem;
-				List<BoundWidget> widgets = Widgets(top, out problem);
-				if (problem != null)
-				{
-					text.Append("\n  (").Append(problem).Append(')');
-				}
-				Draw(text, widgets, Checks(top), 1);
-				return text.ToString();
-			});
+			foreach (XElement widget in Layouts.Widgets(Layout(top)))
+				if (Layouts.Bindings(widget).TryGetValue(target, out bound) && string.Equals(bound, path, StringComparison.OrdinalIgnoreCase))
+					return widget;
+			throw new DeviceCommandException("No '" + target + " " + path + "' on " + top?.GetType().Name);
 		}
 
-		private static List<BoundWidget> Widgets(Activity activity, out string problem)
+		// Posted, so that an exception escaping the command goes to the app's handler.
+		private void RunCommand(object context, string path, object parameter)
 		{
-			problem = null;
-			if (activity.ContentViewId == 0)
-			{
-				problem = "no layout";
-				return new List<BoundWidget>();
-			}
-			string name = ActivityThread.ResourceName("Layout", activity.ContentViewId);
-			XElement root = name == null ? null : Layouts.Load(name);
+			var command = Layouts.Value(context, path) as ICommand ?? throw new DeviceCommandException("No command at " + path);
+			if (!command.CanExecute(parameter))
+				throw new DeviceCommandException(path + " cannot execute now");
+			_Ui.Post(_ => command.Execute(parameter), null);
+		}
+
+		private static XElement Layout(Activity activity)
+		{
+			return activity == null || activity.ContentViewId == 0 ? null : Layouts.Load(ActivityThread.ResourceName("Layout", activity.ContentViewId));
+		}
+
+		private bool IsChecked(Activity top, XElement widget, object context)
+		{
+			return _Checked.TryGetValue((top, widget, context), out bool state) ? state : Layouts.Attribute(widget, "checked") == "true";
+		}
+
+		// The top activity as text: its class name, then each bound widget of its layout.
+		public string Render() => Run(() =>
+		{
+			Activity top = Top;
+			if (top == null)
+				return "(no activity)";
+			var text = new StringBuilder(top.GetType().Name);
+			XElement root = Layout(top);
 			if (root == null)
-			{
-				problem = "layout " + (name ?? "0x" + activity.ContentViewId.ToString("x")) + " not found";
-				return new List<BoundWidget>();
-			}
-			var mvx = activity as MvxActivity;
-			return Layouts.Bind(root, mvx == null ? null : mvx.DataContext);
-		}
+				text.Append("\n  (no layout)");
+			Draw(text, top, Layouts.Widgets(root), (top as MvxActivity)?.DataContext, 1);
+			return text.ToString();
+		});
 
-		private Dictionary<string, bool> Checks(Activity activity)
-		{
-			return _Checked.GetValue(activity, _ => new Dictionary<string, bool>());
-		}
-
-		private static bool IsCheckBox(BoundWidget widget)
-		{
-			return widget.Kind == "CheckBox";
-		}
-
-		private static bool GetChecked(BoundWidget widget, Dictionary<string, bool> checks)
-		{
-			MvxBinding binding = widget.Binding("Checked");
-			object value;
-			if (binding != null && Layouts.TryGet(widget.DataContext, binding.Path, out value) && value is bool)
-			{
-				return (bool)value;
-			}
-			bool state;
-			return checks.TryGetValue(widget.Key, out state) ? state : Layouts.IsChecked(widget.Element);
-		}
-
-		private static readonly string[] _Actions = { "Click", "LongClick", "ItemClick", "ItemLongClick" };
-
-		private static void Draw(StringBuilder text, List<BoundWidget> widgets, Dictionary<string, bool> checks, int depth)
+		private void Draw(StringBuilder text, Activity top, List<XElement> widgets, object context, int depth)
 		{
 			string indent = new string(' ', depth * 2);
-			foreach (BoundWidget widget in widgets)
+			foreach (XElement widget in widgets)
 			{
-				text.Append('\n').Append(indent).Append(widget.Kind);
-				if (IsCheckBox(widget))
-				{
-					text.Append(GetChecked(widget, checks) ? " [x]" : " [ ]");
-				}
-				MvxBinding source = widget.Binding("ItemsSource");
+				string kind = widget.Name.LocalName.Split('.').Last();
+				text.Append('\n').Append(indent).Append(kind);
+				if (kind == "CheckBox")
+					text.Append(IsChecked(top, widget, context) ? " [x]" : " [ ]");
+				Dictionary<string, string> bindings = Layouts.Bindings(widget);
+				List<object> items = bindings.TryGetValue("ItemsSource", out string source) ? Layouts.Items(context, source) : new List<object>();
 				if (source != null)
+					text.Append(" ItemsSource=").Append(source).Append(" (").Append(items.Count).Append(items.Count == 1 ? " item)" : " items)");
+				foreach (KeyValuePair<string, string> binding in bindings.Where(b => b.Key != "Text" && b.Key != "ItemsSource"))
 				{
-					text.Append(" ItemsSource=").Append(source.Path).Append(" (").Append(widget.Items.Count).Append(widget.Items.Count == 1 ? " item)" : " items)");
+					text.Append(' ').Append(binding.Key).Append('=').Append(binding.Value);
+					if (!binding.Key.EndsWith("Click"))
+						text.Append(": ").Append(Layouts.Show(Layouts.Value(context, binding.Value)));
 				}
-				foreach (MvxBinding binding in widget.Bindings.Where(b => _Actions.Contains(b.Target)))
+				if (bindings.TryGetValue("Text", out string path))
+					text.Append(" Text=").Append(path).Append(": ").Append(Layouts.Show(Layouts.Value(context, path)));
+				else if (Layouts.Attribute(widget, "text") != null)
+					text.Append(" \"").Append(Layouts.Show(Layouts.Attribute(widget, "text"))).Append('"');
+				string template = Layouts.Attribute(widget, "MvxItemTemplate");
+				List<XElement> cells = Layouts.Widgets(depth < 16 ? Layouts.Load(template?.Substring(template.IndexOf('/') + 1)) : null);
+				for (int i = 0; i < items.Count; i++)
 				{
-					text.Append(' ').Append(binding.Target).Append('=').Append(binding.Path);
-				}
-				MvxBinding textBinding = widget.Binding("Text");
-				foreach (MvxBinding binding in widget.Bindings.Where(b => !_Actions.Contains(b.Target) && b.Target != "ItemsSource" && b != textBinding))
-				{
-					text.Append(' ').Append(binding.Target).Append('=').Append(binding.Path).Append(": ").Append(Value(widget, binding));
-				}
-				string staticText = Layouts.StaticText(widget.Element);
-				if (textBinding == null && staticText != null)
-				{
-					text.Append(" \"").Append(Layouts.Show(staticText)).Append('"');
-				}
-				if (textBinding != null)
-				{
-					text.Append(" Text=").Append(textBinding.Path).Append(": ").Append(Value(widget, textBinding));
-				}
-				if (widget.Items == null)
-				{
-					continue;
-				}
-				int number = 0;
-				foreach (ListItem item in widget.Items)
-				{
-					number++;
-					text.Append('\n').Append(indent).Append("  ").Append(number).Append('.');
-					if (item.Widgets == null || item.Widgets.Count == 0)
-					{
-						text.Append(' ').Append(Layouts.Show(item.Value));
-					}
-					else
-					{
-						Draw(text, item.Widgets, checks, depth + 2);
-					}
+					text.Append('\n').Append(indent).Append("  ").Append(i + 1).Append('.');
+					if (cells.Count == 0)
+						text.Append(' ').Append(Layouts.Show(items[i]));
+					Draw(text, top, cells, items[i], depth + 2);
 				}
 			}
 		}
 
-		private static string Value(BoundWidget widget, MvxBinding binding)
-		{
-			object value;
-			return Layouts.TryGet(widget.DataContext, binding.Path, out value) ? Layouts.Show(value) : string.Empty;
-		}
-
-		/// <summary>The top-level widget bound with target to path (exact, else ignoring case), or null.</summary>
-		private static BoundWidget Find(List<BoundWidget> widgets, string target, string path, out MvxBinding binding)
-		{
-			foreach (StringComparison comparison in new[] { StringComparison.Ordinal, StringComparison.OrdinalIgnoreCase })
-			{
-				foreach (BoundWidget widget in widgets)
-				{
-					binding = widget.Bindings.FirstOrDefault(b => b.Target == target && string.Equals(b.Path, path, comparison));
-					if (binding != null)
-					{
-						return widget;
-					}
-				}
-			}
-			binding = null;
-			return null;
-		}
-
-		private List<BoundWidget> TopWidgets(out Activity top)
-		{
-			top = ActivityThread.Top;
-			if (top == null)
-			{
-				throw new DeviceCommandException("No activity is showing");
-			}
-			string problem;
-			return Widgets(top, out problem);
-		}
-
-		private void SetText(string path, string text)
-		{
-			Activity top;
-			MvxBinding binding;
-			BoundWidget widget = Find(TopWidgets(out top), "Text", path, out binding);
-			if (widget == null)
-			{
-				throw new DeviceCommandException("No widget with 'Text " + path + "' on " + top.GetType().Name);
-			}
-			try
-			{
-				Layouts.Set(widget.DataContext, binding.Path, text);
-			}
-			catch (TargetInvocationException e)
-			{
-				// As MvvmCross's binding does: a failing setter is logged and the app goes on.
-				Console.Error.WriteLine("W/MvxBind: setting " + path + " failed: " + e.InnerException);
-			}
-		}
-
-		private void Tap(string path)
-		{
-			Activity top;
-			MvxBinding click;
-			BoundWidget widget = Find(TopWidgets(out top), "Click", path, out click);
-			if (widget == null)
-			{
-				throw new DeviceCommandException("No widget with 'Click " + path + "' on " + top.GetType().Name);
-			}
-			object parameter = null;
-			if (IsCheckBox(widget))
-			{
-				Dictionary<string, bool> checks = Checks(top);
-				bool state = !GetChecked(widget, checks);
-				checks[widget.Key] = state;
-				MvxBinding checkedBinding = widget.Binding("Checked");
-				if (checkedBinding != null)
-				{
-					try
-					{
-						Layouts.Set(widget.DataContext, checkedBinding.Path, state ? "true" : "false");
-					}
-					catch (Exception e)
-					{
-						Console.Error.WriteLine("W/MvxBind: setting " + checkedBinding.Path + " failed: " + e.Message);
-					}
-				}
-				parameter = state;
-			}
-			RunCommand(widget.DataContext, click.Path, parameter);
-		}
-
-		private void TapItem(string path, int number)
-		{
-			Activity top;
-			MvxBinding source;
-			BoundWidget widget = Find(TopWidgets(out top), "ItemsSource", path, out source);
-			if (widget == null)
-			{
-				throw new DeviceCommandException("No list with 'ItemsSource " + path + "' on " + top.GetType().Name);
-			}
-			if (number < 1 || number > widget.Items.Count)
-			{
-				throw new DeviceCommandException("The list " + path + " has " + widget.Items.Count + " items, no item " + number);
-			}
-			MvxBinding itemClick = widget.Binding("ItemClick");
-			if (itemClick == null)
-			{
-				throw new DeviceCommandException("The list " + path + " has no ItemClick binding");
-			}
-			RunCommand(widget.DataContext, itemClick.Path, widget.Items[number - 1].Value);
-		}
-
-		private void RunCommand(object dataContext, string path, object parameter)
-		{
-			object value;
-			var command = Layouts.TryGet(dataContext, path, out value) ? value as ICommand : null;
-			if (command == null)
-			{
-				throw new DeviceCommandException("No command at " + path + (value == null ? " (null)" : " (a " + value.GetType().Name + ")"));
-			}
-			bool ran = false;
-			try
-			{
-				if (command.CanExecute(parameter))
-				{
-					command.Execute(parameter);
-					ran = true;
-				}
-			}
-			catch (Exception e)
-			{
-				_Ui.RaiseUnhandled(e);
-				return;
-			}
-			if (!ran)
-			{
-				throw new DeviceCommandException(path + " cannot execute now");
-			}
-		}
-
-		private void Start(string viewName)
-		{
-			Application application = ActivityThread.Application;
-			if (application == null)
-			{
-				throw new DeviceCommandException("The app is not running");
-			}
-			Assembly app = Assembly.Load(new AssemblyName(AppAssemblyName));
-			Type view = app.GetTypes().FirstOrDefault(t => !t.IsAbstract && typeof(Activity).IsAssignableFrom(t) && string.Equals(t.Name, viewName, StringComparison.OrdinalIgnoreCase));
-			if (view == null)
-			{
-				throw new DeviceCommandException("No activity named " + viewName + " in " + AppAssemblyName);
-			}
-			ActivityThread.StartActivity(new Intent(application, view));
-		}
-
-		/// <summary>Stops the UI thread and forgets the app; a new Phone can boot it again.</summary>
+		// Stops the UI thread and forgets the app; a new Phone can boot it again.
 		public void Dispose()
 		{
 			if (ActivityThread.UiContext == _Ui)
-			{
 				ActivityThread.UiContext = null;
-			}
-			_Ui.Dispose();
+			_Ui.Stop();
 			ActivityThread.Reset();
+		}
+	}
+
+	// One thread running posted work in order, its own SynchronizationContext so that awaits come back to it.
+	internal sealed class UiThread : SynchronizationContext
+	{
+		private readonly object _Lock = new object();
+		private readonly Queue<Action> _Queue = new Queue<Action>();
+		private readonly List<Exception> _Unhandled = new List<Exception>();
+		private readonly Thread _Thread;
+		private bool _Busy;
+		private bool _Stopped;
+
+		public UiThread()
+		{
+			_Thread = new Thread(Loop) { IsBackground = true, Name = "UI thread" };
+			_Thread.Start();
+		}
+
+		public bool IsCurrent => Thread.CurrentThread == _Thread;
+
+		public IReadOnlyList<Exception> UnhandledExceptions
+		{
+			get { lock (_Lock) return _Unhandled.ToArray(); }
+		}
+
+		public override void Post(SendOrPostCallback callback, object state)
+		{
+			lock (_Lock)
+			{
+				if (!_Stopped)
+					_Queue.Enqueue(() => callback(state));
+				Monitor.Pulse(_Lock);
+			}
+		}
+
+		public override void Send(SendOrPostCallback callback, object state) => Invoke(() => callback(state));
+
+		public override SynchronizationContext CreateCopy() => this;
+
+		// Runs on the UI thread and waits; the exception, if any, goes to the caller.
+		public T Invoke<T>(Func<T> function)
+		{
+			if (IsCurrent)
+				return function();
+			var done = new TaskCompletionSource<T>();
+			Post(_ =>
+			{
+				try
+				{
+					done.SetResult(function());
+				}
+				catch (Exception e)
+				{
+					done.SetException(e);
+				}
+			}, null);
+			while (Task.WaitAny(new Task[] { done.Task }, 100) < 0)
+				lock (_Lock)
+					if (_Stopped)
+						throw new ObjectDisposedException(nameof(UiThread));
+			return done.Task.GetAwaiter().GetResult();
+		}
+
+		public void Invoke(Action action) => Invoke<object>(() =>
+		{
+			action();
+			return null;
+		});
+
+		// Waits until nothing is queued or running, seen twice 20 ms apart; false on timeout or on the UI thread itself.
+		public bool WaitForIdle(int timeoutMs)
+		{
+			long end = Environment.TickCount64 + timeoutMs;
+			for (int idle = 0; !IsCurrent; Thread.Sleep(20))
+			{
+				lock (_Lock)
+					idle = _Stopped || _Queue.Count == 0 && !_Busy ? idle + 1 : 0;
+				if (idle == 2)
+					return true;
+				if (idle == 0 && Environment.TickCount64 > end)
+					return false;
+			}
+			return false;
+		}
+
+		public void Stop()
+		{
+			lock (_Lock)
+			{
+				_Stopped = true;
+				_Queue.Clear();
+				Monitor.Pulse(_Lock);
+			}
+			if (!IsCurrent)
+				_Thread.Join(1000);
+		}
+
+		private void Loop()
+		{
+			SetSynchronizationContext(this);
+			while (true)
+			{
+				Action work;
+				lock (_Lock)
+				{
+					while (_Queue.Count == 0 && !_Stopped)
+						Monitor.Wait(_Lock);
+					if (_Stopped)
+						return;
+					work = _Queue.Dequeue();
+					_Busy = true;
+				}
+				try
+				{
+					work();
+				}
+				catch (Exception e)
+				{
+					// As on Android: to the app's handler, and the loop goes on.
+					lock (_Lock)
+						_Unhandled.Add(e);
+					try
+					{
+						if (!AndroidEnvironment.RaiseUnhandledException(e))
+							Console.Error.WriteLine("Device: unhandled " + e);
+					}
+					catch (Exception)
+					{
+					}
+				}
+				lock (_Lock)
+					_Busy = false;
+			}
 		}
 	}
 }

@@ -8,78 +8,48 @@ namespace Device
 {
 	public static class Program
 	{
-		private const string Separator = "----------------------------------------";
-		private static readonly object _Print = new object();
-		private static string _LastScreen;
+		private static readonly object _Lock = new object();
+		private static string _Screen;
 
-		public static int Main(string[] args)
+		public static void Main()
 		{
 			Console.OutputEncoding = Encoding.UTF8;
 			string data = Environment.GetEnvironmentVariable("DEVICE_DATA");
 			if (!string.IsNullOrEmpty(data))
-			{
 				ActivityThread.DataDirectory = data;
-			}
-			Console.WriteLine(Phone.Help);
 			var phone = new Phone();
-			bool stop = false;
 			phone.Boot();
-			Draw(phone);
-			var poller = new Thread(() =>
+			new Thread(() =>
 			{
-				while (!Volatile.Read(ref stop))
+				while (true)
 				{
-					Thread.Sleep(100);
 					Draw(phone);
+					Thread.Sleep(100);
 				}
-			}) { IsBackground = true, Name = "Screen" };
-			poller.Start();
-
-			bool echo = Console.IsInputRedirected;
+			}) { IsBackground = true }.Start();
 			string line;
-			while ((line = Console.ReadLine()) != null)
+			while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 			{
-				line = line.Trim();
-				if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal))
-				{
-					continue;
-				}
-				if (line == "quit")
-				{
-					break;
-				}
 				Draw(phone);
-				if (echo)
-				{
-					Print("> " + line);
-				}
-				if (line == "help")
-				{
-					Print(Phone.Help);
-					continue;
-				}
 				try
 				{
 					phone.Execute(line);
 				}
 				catch (DeviceCommandException e)
 				{
-					Print("! " + e.Message);
+					Console.WriteLine("! " + e.Message);
 				}
 				Draw(phone);
 			}
 			if (line == null)
 			{
-				// End of input: let pending work finish and draw.
+				// End of input: let pending work finish.
 				Thread.Sleep(1000);
 				phone.WaitForIdle(2000);
 			}
 			Draw(phone);
-			Volatile.Write(ref stop, true);
-			Console.Out.Flush();
-			// Timers and sockets of the app may hold threads of their own; the device program ends here.
+			// The app's timers and sockets may hold threads of their own.
 			Environment.Exit(0);
-			return 0;
 		}
 
 		private static void Draw(Phone phone)
@@ -91,26 +61,11 @@ namespace Device
 			}
 			catch (Exception e)
 			{
-				screen = "(the screen could not be drawn: " + e.GetType().Name + ": " + e.Message + ")";
+				screen = "(the screen could not be drawn: " + e.Message + ")";
 			}
-			lock (_Print)
-			{
-				if (screen == _LastScreen)
-				{
-					return;
-				}
-				_LastScreen = screen;
-				Console.WriteLine(Separator);
-				Console.WriteLine(screen);
-			}
-		}
-
-		private static void Print(string text)
-		{
-			lock (_Print)
-			{
-				Console.WriteLine(text);
-			}
+			lock (_Lock)
+				if (screen != _Screen)
+					Console.WriteLine(new string('-', 40) + "\n" + (_Screen = screen));
 		}
 	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for MvvmCross 3's Cirrious.MvvmCross.Droid: MvxAndroidSetup, which fills the IoC container and initializes the app. Written from its callers.
+using System;
 using Android.Content;
 using Cirrious.CrossCore;
 using Cirrious.CrossCore.IoC;
@@ -17,10 +18,6 @@ namespace Cirrious.MvvmCross.Droid.Platform
 
 		protected Context ApplicationContext { get; private set; }
 
-		/// <summary>
-		/// Starts a new container, registers the trace, the view model loader and the presenter,
-		/// then creates and initializes the app between the first and last chances.
-		/// </summary>
 		public virtual void Initialize()
 		{
 			MvxSimpleIoCContainer.Initialize();
@@ -29,17 +26,14 @@ namespace Cirrious.MvvmCross.Droid.Platform
 			Mvx.RegisterSingleton<IMvxViewDispatcher>(new MvxAndroidViewPresenter(GetType().Assembly));
 			InitializeFirstChance();
 			IMvxApplication app = CreateApp();
-			Mvx.RegisterSingleton<IMvxApplication>(app);
+			Mvx.RegisterSingleton(app);
 			app.Initialize();
 			InitializeLastChance();
 		}
 
 		protected abstract IMvxApplication CreateApp();
 
-		protected virtual IMvxTrace CreateDebugTrace()
-		{
-			return new ConsoleTrace();
-		}
+		protected virtual IMvxTrace CreateDebugTrace() => new ConsoleTrace();
 
 		protected virtual void InitializeFirstChance()
 		{
@@ -51,20 +45,11 @@ namespace Cirrious.MvvmCross.Droid.Platform
 
 		private class ConsoleTrace : IMvxTrace
 		{
-			public void Trace(MvxTraceLevel level, string tag, System.Func<string> message)
-			{
-				Trace(level, tag, message());
-			}
+			public void Trace(MvxTraceLevel level, string tag, Func<string> message) => Trace(level, tag, message());
 
-			public void Trace(MvxTraceLevel level, string tag, string message)
-			{
-				System.Console.WriteLine(level.ToString()[0] + "/" + tag + ": " + message);
-			}
+			public void Trace(MvxTraceLevel level, string tag, string message) => Console.WriteLine(level.ToString()[0] + "/" + tag + ": " + message);
 
-			public void Trace(MvxTraceLevel level, string tag, string message, params object[] args)
-			{
-				Trace(level, tag, args == null || args.Length == 0 ? message : string.Format(message, args));
-			}
+			public void Trace(MvxTraceLevel level, string tag, string message, params object[] args) => Trace(level, tag, args?.Length > 0 ? string.Format(message, args) : message);
 		}
 	}
 }
