@@ -30,6 +30,16 @@ namespace ObbeNorShopApp.Tests
 			return home;
 		}
 
+		static LoginViewModel LogIn(CoreHarness h, string password)
+		{
+			h.StartApp();
+			var login = h.Last<LoginViewModel>();
+			login.Login = "12";
+			login.Password = password;
+			login.DoLoginCommand.Execute(null);
+			return login;
+		}
+
 		static IList<OrderViewModel> AllCells(HomeViewModel home)
 		{
 			return home.NewOrderViewModels.Concat(home.ShopConfirmedOrderViewModels).Concat(home.FullyConfirmedOrderViewModels).ToList();
@@ -39,11 +49,7 @@ namespace ObbeNorShopApp.Tests
 		public async Task LoginWithTheRightPasswordStoresTheTokenAndShowsHome()
 		{
 			var h = new CoreHarness();
-			h.StartApp();
-			var login = h.Last<LoginViewModel>();
-			login.Login = "12";
-			login.Password = "123";
-			login.DoLoginCommand.Execute(null);
+			var login = LogIn(h, "123");
 
 			Assert.NotNull(await h.WaitFor<HomeViewModel>());
 			Assert.Equal("dummyToken", h.Platform.Settings["UserProfileToken"]);
@@ -54,11 +60,7 @@ namespace ObbeNorShopApp.Tests
 		public async Task AWrongPasswordShowsTheLocalizedErrorAlert()
 		{
 			var h = new CoreHarness();
-			h.StartApp();
-			var login = h.Last<LoginViewModel>();
-			login.Login = "12";
-			login.Password = "1";
-			login.DoLoginCommand.Execute(null);
+			LogIn(h, "1");
 
 			var alert = await h.WaitFor<AlertViewModel>();
 			Assert.Equal(Translator.GetText("Exception.Title.Error"), alert.Title);

@@ -151,12 +151,16 @@ namespace ObbeNorShopApp.Tests
 		{
 			var port = FreePort();
 			var output = new List<string>();
-			using (var server = StartSocketServer(port, output))
+			var server = StartSocketServer(port, output);
+			try
 			{
 				Mvx.RegisterSingleton<ISocketIO>(new ObbeNor.ShopApp.Droid.SocketIO("http://localhost:" + port));
 				LogIn();
 				Assert.True(_Phone.WaitUntil(() => Mvx.Resolve<ISocketIO>().IsConnected, 10000));
 				Assert.True(_Phone.WaitUntil(() => { lock (output) return output.Any(l => l.StartsWith("connected")); }, 5000));
+			}
+			finally
+			{
 				server.Kill();
 			}
 		}

@@ -1,5 +1,4 @@
 // Stand-in for MvvmCross 3's Cirrious.MvvmCross.Droid: MvxAndroidSetup, which fills the IoC container and initializes the app. Written from its callers.
-using System;
 using Android.Content;
 using Cirrious.CrossCore;
 using Cirrious.CrossCore.IoC;
@@ -28,28 +27,14 @@ namespace Cirrious.MvvmCross.Droid.Platform
 			IMvxApplication app = CreateApp();
 			Mvx.RegisterSingleton(app);
 			app.Initialize();
-			InitializeLastChance();
 		}
 
 		protected abstract IMvxApplication CreateApp();
 
-		protected virtual IMvxTrace CreateDebugTrace() => new ConsoleTrace();
+		protected abstract IMvxTrace CreateDebugTrace();
 
 		protected virtual void InitializeFirstChance()
 		{
-		}
-
-		protected virtual void InitializeLastChance()
-		{
-		}
-
-		private class ConsoleTrace : IMvxTrace
-		{
-			public void Trace(MvxTraceLevel level, string tag, Func<string> message) => Trace(level, tag, message());
-
-			public void Trace(MvxTraceLevel level, string tag, string message) => Console.WriteLine(level.ToString()[0] + "/" + tag + ": " + message);
-
-			public void Trace(MvxTraceLevel level, string tag, string message, params object[] args) => Trace(level, tag, args?.Length > 0 ? string.Format(message, args) : message);
 		}
 	}
 }
