@@ -50,14 +50,6 @@ namespace Android.App
 		public virtual void Finish() => ActivityThread.Finish(this);
 		public virtual void SetContentView(int layoutResId) => ContentViewId = layoutResId;
 
-		public void RunOnUiThread(Action action)
-		{
-			if (SynchronizationContext.Current == ActivityThread.UiContext)
-				action();
-			else
-				ActivityThread.Post(action);
-		}
-
 		internal void PerformCreate() => OnCreate(null);
 		internal void PerformDestroy() => OnDestroy();
 
@@ -83,7 +75,6 @@ namespace Android.App
 			public Builder(Context context) { }
 			public Builder SetContentTitle(string title) { _Title = title; return this; }
 			public Builder SetContentText(string text) { _Text = text; return this; }
-			public Builder SetSmallIcon(int icon) => this;
 			public Builder SetAutoCancel(bool autoCancel) => this;
 			public Notification Build() => new Notification { Title = _Title, Text = _Text };
 		}

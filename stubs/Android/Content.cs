@@ -47,9 +47,6 @@ namespace Android.Content
 
 	public enum FileCreationMode { Private }
 
-	[Flags]
-	public enum ActivityFlags { NewTask = 0x10000000 }
-
 	public class Intent : Java.Lang.Object
 	{
 		private readonly Dictionary<string, string> _Extras = new();
@@ -58,7 +55,6 @@ namespace Android.Content
 		public Intent PutExtra(string name, string value) { _Extras[name] = value; return this; }
 		public string GetStringExtra(string name) => _Extras.GetValueOrDefault(name);
 		// One task only: flags change nothing.
-		public Intent AddFlags(ActivityFlags flags) => this;
 	}
 
 	public interface ISharedPreferences

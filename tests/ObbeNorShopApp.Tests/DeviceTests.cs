@@ -84,7 +84,7 @@ namespace ObbeNorShopApp.Tests
 			_Phone.Execute("tap AlertActionConfirmed");
 			Assert.True(Shows("LoginView"));
 			Assert.Equal(new[] { true }, outcomes);
-			Assert.Single(ActivityThread.Activities.Where(a => !a.IsFinishing));
+			Assert.Single(ActivityThread.Activities, a => !a.IsFinishing);
 		}
 
 		[Fact]

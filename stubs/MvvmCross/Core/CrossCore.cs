@@ -24,12 +24,6 @@ namespace Cirrious.CrossCore
 			return found;
 		}
 
-		public static bool CanResolve<T>() where T : class
-		{
-			T service;
-			return TryResolve(out service);
-		}
-
 		public static void RegisterSingleton<T>(T service) where T : class
 		{
 			MvxSimpleIoCContainer.Instance.RegisterSingleton(typeof(T), () => service);
@@ -38,11 +32,6 @@ namespace Cirrious.CrossCore
 		public static void RegisterSingleton<T>(Func<T> constructor) where T : class
 		{
 			MvxSimpleIoCContainer.Instance.RegisterSingleton(typeof(T), constructor);
-		}
-
-		public static void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom
-		{
-			MvxSimpleIoCContainer.Instance.RegisterType(typeof(TFrom), typeof(TTo));
 		}
 
 		public static void LazyConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface
@@ -83,14 +72,6 @@ namespace Cirrious.CrossCore.IoC
 			lock (_Resolvers)
 			{
 				_Resolvers[type] = () => lazy.Value;
-			}
-		}
-
-		public void RegisterType(Type from, Type to)
-		{
-			lock (_Resolvers)
-			{
-				_Resolvers[from] = () => IocConstruct(to);
 			}
 		}
 
@@ -208,9 +189,17 @@ namespace Cirrious.CrossCore.Exceptions
 
 namespace Cirrious.CrossCore.Core
 {
-	public interface IMvxMainThreadDispatcher
+	using System.Linq.Expressions;
+
+	public static class MvxPropertyNameExtensionMethods
 	{
-		bool RequestMainThreadAction(Action action);
+		/// <summary>
+		/// The name of the property that () => Property reads.
+		/// </summary>
+		public static string GetPropertyNameFromExpression<T>(this Expression<Func<T>> expression)
+		{
+			return ((MemberExpression)expression.Body).Member.Name;
+		}
 	}
 }
 

@@ -9,6 +9,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Windows.Input;
 using Cirrious.CrossCore;
+using Cirrious.CrossCore.Core;
 using Cirrious.CrossCore.Exceptions;
 using Cirrious.CrossCore.IoC;
 using Cirrious.CrossCore.Logging;
@@ -22,7 +23,7 @@ namespace Cirrious.MvvmCross.ViewModels
 
 		protected void RaisePropertyChanged<T>(Expression<Func<T>> property)
 		{
-			RaisePropertyChanged(((MemberExpression)property.Body).Member.Name);
+			RaisePropertyChanged(property.GetPropertyNameFromExpression());
 		}
 
 		protected void RaisePropertyChanged(string propertyName)

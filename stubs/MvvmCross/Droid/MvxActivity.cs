@@ -98,7 +98,7 @@ namespace Cirrious.MvvmCross.Droid.Views
 				return false;
 			string key = Interlocked.Increment(ref _LastKey).ToString();
 			_Requests[key] = request;
-			ActivityThread.StartActivity(new Intent(Application.Context, view).AddFlags(ActivityFlags.NewTask).PutExtra(LaunchDataExtra, key));
+			ActivityThread.StartActivity(new Intent(Application.Context, view).PutExtra(LaunchDataExtra, key));
 			return true;
 		}
 
