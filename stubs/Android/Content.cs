@@ -35,8 +35,6 @@ namespace Android.Content
 		}
 
 		public Java.Lang.Object GetSystemService(string name) => name == NotificationService ? new NotificationManager() : null;
-		public virtual void StartActivity(Intent intent) => ActivityThread.StartActivity(intent);
-		public virtual void StartActivity(Type activityType) => StartActivity(new Intent(this, activityType));
 	}
 
 	public class ContextWrapper : Context
@@ -67,10 +65,8 @@ namespace Android.Content
 	public interface ISharedPreferencesEditor
 	{
 		ISharedPreferencesEditor PutString(string key, string value);
-		ISharedPreferencesEditor Remove(string key);
 		ISharedPreferencesEditor Clear();
 		bool Commit();
-		void Apply();
 	}
 
 	// One file, loaded once per process, written whole on each commit.
@@ -116,12 +112,10 @@ namespace Android.Content
 		private class Editor : ISharedPreferencesEditor
 		{
 			private readonly SharedPreferences _Prefs;
-			// A null value removes the key.
 			private readonly Dictionary<string, string> _Changes = new();
 			private bool _Clear;
 			public Editor(SharedPreferences prefs) => _Prefs = prefs;
 			public ISharedPreferencesEditor PutString(string key, string value) { _Changes[key] = value; return this; }
-			public ISharedPreferencesEditor Remove(string key) { _Changes[key] = null; return this; }
 
 			// As in Android, the clear comes before this editor's other changes.
 			public ISharedPreferencesEditor Clear() { _Clear = true; return this; }
@@ -134,10 +128,7 @@ namespace Android.Content
 					if (_Clear)
 						values.Clear();
 					foreach (var change in _Changes)
-						if (change.Value == null)
-							values.Remove(change.Key);
-						else
-							values[change.Key] = change.Value;
+						values[change.Key] = change.Value;
 					_Clear = false;
 					_Changes.Clear();
 					string path = _Prefs._Path;
@@ -147,8 +138,6 @@ namespace Android.Content
 					return true;
 				}
 			}
-
-			public void Apply() => Commit();
 		}
 	}
 }
@@ -157,14 +146,9 @@ namespace Android.Util
 {
 	public static class Log
 	{
-		public static int Debug(string tag, string msg) => Write('D', tag, msg);
-		public static int Info(string tag, string msg) => Write('I', tag, msg);
-		public static int Warn(string tag, string msg) => Write('W', tag, msg);
-		public static int Error(string tag, string msg) => Write('E', tag, msg);
-
-		private static int Write(char level, string tag, string msg)
+		public static int Error(string tag, string msg)
 		{
-			string line = level + "/" + tag + ": " + msg;
+			string line = "E/" + tag + ": " + msg;
 			Console.Out.WriteLine(line);
 			return line.Length;
 		}

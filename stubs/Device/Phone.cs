@@ -42,9 +42,6 @@ namespace Device
 
 		public IMvxViewModel ViewModel => (Top as MvxActivity)?.ViewModel;
 
-		// The exceptions that escaped the app's code on the UI thread, oldest first.
-		public IReadOnlyList<Exception> UnhandledExceptions => _Ui.UnhandledExceptions;
-
 		// Creates the [Application] class and its OnCreate, starts the MainLauncher activity and waits for idle.
 		public void Boot()
 		{
@@ -234,7 +231,6 @@ namespace Device
 	{
 		private readonly object _Lock = new object();
 		private readonly Queue<Action> _Queue = new Queue<Action>();
-		private readonly List<Exception> _Unhandled = new List<Exception>();
 		private readonly Thread _Thread;
 		private bool _Busy;
 		private bool _Stopped;
@@ -246,11 +242,6 @@ namespace Device
 		}
 
 		public bool IsCurrent => Thread.CurrentThread == _Thread;
-
-		public IReadOnlyList<Exception> UnhandledExceptions
-		{
-			get { lock (_Lock) return _Unhandled.ToArray(); }
-		}
 
 		public override void Post(SendOrPostCallback callback, object state)
 		{
@@ -346,8 +337,6 @@ namespace Device
 				catch (Exception e)
 				{
 					// As on Android: to the app's handler, and the loop goes on.
-					lock (_Lock)
-						_Unhandled.Add(e);
 					try
 					{
 						if (!AndroidEnvironment.RaiseUnhandledException(e))
