@@ -83,7 +83,7 @@ namespace ObbeNorShopApp.Tests
 		}
 
 		/// <summary>
-		/// A getter that throws (Home's lists before the first load) counts as not yet.
+		/// A condition that throws (on a view model not shown yet) counts as not yet.
 		/// </summary>
 		static bool Holds(Func<bool> condition)
 		{

@@ -86,6 +86,8 @@ namespace ObbeNorShopApp.Tests
 		public async Task HomeShowsTheOrdersGroupedByStatus()
 		{
 			var h = new CoreHarness(LoggedIn());
+			var unloaded = new HomeViewModel(Mvx.Resolve<IRepository>(), Mvx.Resolve<ICurrentValues>());
+			Assert.Empty(AllCells(unloaded));
 			var home = await LoadedHome(h);
 
 			Assert.Equal(new[] { "Новые", "Ожидание", "На отгрузку" }, home.OrderGroupsNames);

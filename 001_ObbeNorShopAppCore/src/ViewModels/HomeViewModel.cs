@@ -24,7 +24,7 @@ namespace ObbeNor.ShopApp.Core.ViewModels
 		/// below.
 		/// </summary>
 		private IList<string> _OrderGroupsNames = new List<string> { "Новые", "Ожидание", "На отгрузку" };
-		private IList<OrderViewModel> _AllOrderViewModels;
+		private IList<OrderViewModel> _AllOrderViewModels = new List<OrderViewModel>();
 		private MvxCommand _ExitCommand;
 
 		public HomeViewModel(IRepository repository, ICurrentValues currentValues)
@@ -36,8 +36,8 @@ namespace ObbeNor.ShopApp.Core.ViewModels
 			// the unobserved task handler.
 			WeakSubscribe<OrdersUpdatedMessage>(msg => RefreshOrders());
 
-			// These handlers use _AllOrderViewModels before RefreshOrders has set it, so a message
-			// arriving earlier throws; Publish catches and logs that.
+			// A message arriving before RefreshOrders has loaded the list works on the empty list,
+			// which the load then replaces.
 			WeakSubscribe<OrderAddedMessage>(msg => {
 				_AllOrderViewModels.Add(new OrderViewModel(msg.Content));
 				RaiseAllPropertiesChanged();
