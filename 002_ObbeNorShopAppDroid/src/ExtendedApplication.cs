@@ -35,7 +35,7 @@ namespace ObbeNor.ShopApp.Droid
 
             // Three hooks are set: uncaught Java-thread errors, unhandled managed errors, and
             // errors raised through the Android environment.
-            Thread.DefaultUncaughtExceptionHandler = new DefaultExceptionHandler();
+            Thread.DefaultUncaughtExceptionHandler = new DefaultExceptionHandler(Thread.DefaultUncaughtExceptionHandler);
             AppDomain.CurrentDomain.UnhandledException += (sender, e) => LogException((System.Exception)e.ExceptionObject);
             AndroidEnvironment.UnhandledExceptionRaiser += (sender, e) => LogException(e.Exception);
         }
@@ -134,11 +134,22 @@ namespace ObbeNor.ShopApp.Droid
 
         private class DefaultExceptionHandler : Java.Lang.Object, Thread.IUncaughtExceptionHandler
         {            
+            private Thread.IUncaughtExceptionHandler _PreviousHandler;
+
+            public DefaultExceptionHandler(Thread.IUncaughtExceptionHandler previousHandler)
+            {
+                _PreviousHandler = previousHandler;
+            }
+
             public void UncaughtException(Thread thread, Throwable ex)
             {
                 // Java.Lang.Throwable derives from System.Exception, so Java errors go through the
-                // same remote logging.
+                // same remote logging; then the handler this one replaced runs, which on Android ends the process.
                 LogException(ex);
+                if (_PreviousHandler != null)
+                {
+                    _PreviousHandler.UncaughtException(thread, ex);
+                }
             }
         }        
     }

@@ -196,11 +196,17 @@ namespace ObbeNorShopApp.Tests
 		[Fact]
 		public void TimerAndUiThreadFaultsAndLowMemoryReachTheLog()
 		{
+			var runtimeHandler = new RecordingHandler();
+			_Phone.Run(ActivityThread.Reset);
+			Java.Lang.Thread.DefaultUncaughtExceptionHandler = runtimeHandler;
+			_Phone.Boot();
 			new Java.Util.Timer().Schedule(new FailingTask(), 0);
 			_Phone.UiContext.Post(state => { throw new InvalidOperationException("ui fault"); }, null);
 			ActivityThread.Application.OnLowMemory();
 			Assert.True(_Phone.WaitUntil(() => Printed.Contains("timer fault") && Printed.Contains("ui fault"), 3000));
 			Assert.Contains("App is on Low Memory!", Printed);
+			Assert.True(_Phone.WaitUntil(() => runtimeHandler.Caught != null, 3000));
+			Assert.Equal("timer fault", runtimeHandler.Caught.Message);
 		}
 
 		static int FreePort()
@@ -232,6 +238,16 @@ namespace ObbeNorShopApp.Tests
 			public override void Run()
 			{
 				throw new InvalidOperationException("timer fault");
+			}
+		}
+
+		class RecordingHandler : Java.Lang.Object, Java.Lang.Thread.IUncaughtExceptionHandler
+		{
+			public volatile Java.Lang.Throwable Caught;
+
+			public void UncaughtException(Java.Lang.Thread t, Java.Lang.Throwable e)
+			{
+				Caught = e;
 			}
 		}
 
