@@ -83,7 +83,7 @@ namespace ObbeNorShopApp.Tests
 		}
 
 		/// <summary>
-		/// A condition that throws (on a view model not shown yet) counts as not yet.
+		/// A condition that throws (one that walks a list another thread is adding to) counts as not yet.
 		/// </summary>
 		static bool Holds(Func<bool> condition)
 		{
