@@ -121,8 +121,7 @@ namespace ObbeNor.ShopApp.Droid
 
         private void SeemsAppDidEnterBackground()
         {
-            var messagingSystem = Mvx.Resolve<IMessengerHub>();
-            messagingSystem.Publish(new AppInForegroundMessage(this, false));
+            Mvx.Resolve<IMessengerHub>().Publish(new AppInForegroundMessage(this, false));
         }
 
         private void SeemsAppDidEnterForeground()
