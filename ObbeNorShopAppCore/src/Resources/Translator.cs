@@ -34,10 +34,10 @@ namespace ObbeNor.ShopApp.Core.Resources
 			{
 				preferredCultures = platform.GetPreferredCultures();
 			}
-			var suppoortedCultures = new[] {
+			var supportedCultures = new[] {
 				new CultureInfo("en-US")
 			};
-			var cultures = preferredCultures.Concat(suppoortedCultures);
+			var cultures = preferredCultures.Concat(supportedCultures);
 
 			// The first preferred culture wins. Appending en-US means the sequence is never empty.
 			_CultureInfo = cultures.FirstOrDefault ();
