@@ -6,32 +6,26 @@ namespace ObbeNor.ShopApp.Droid.GoService_NoSSL {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.17020")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.
-  XmlTypeAttribute(Namespace = "http://www.parcel-service.example")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.parcel-service.example")]
     public class auth {
 
         public string clientNumber;
 
-        [System.Xml.Serialization.
-  XmlElementAttribute(IsNullable = true)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
         public object clientKey;
 
-        [System.Xml.Serialization.
-  XmlElementAttribute(IsNullable = true, DataType = "integer")]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable = true, DataType = "integer")]
         public string typeAuth;
 
         public bool closeActiveSession;
 
-        [System.Xml.Serialization.
-  XmlIgnoreAttribute()]
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool closeActiveSessionSpecified;
 
-        [System.Xml.Serialization.
-  XmlElementAttribute(IsNullable = true)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
         public string gadgetId;
 
-        [System.Xml.Serialization.
-  XmlElementAttribute(IsNullable = true)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
         public string typeDevice;
     }
 
@@ -39,32 +33,26 @@ namespace ObbeNor.ShopApp.Droid.GoService_NoSSL {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.17020")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.
-  XmlTypeAttribute(Namespace = "http://www.parcel-service.example")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.parcel-service.example")]
     public class response {
 
-        [System.Xml.Serialization.
-  XmlElementAttribute(IsNullable = true)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
         public string code;
 
         public string status;
 
-        [System.Xml.Serialization.
-  XmlElementAttribute(IsNullable = true)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
         public string errorMessage;
 
-        [System.Xml.Serialization.
-  XmlElementAttribute(IsNullable = true)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
         public string numberOrder;
 
-        [System.Xml.Serialization.
-  XmlElementAttribute(IsNullable = true)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
         public string sessionId;
 
         public bool result;
 
-        [System.Xml.Serialization.
-  XmlElementAttribute(IsNullable = true)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable = true)]
         public string userId;
     }
 }
