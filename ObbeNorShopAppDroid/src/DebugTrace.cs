@@ -24,13 +24,6 @@ namespace ObbeNor.ShopApp.Droid
 
         public void Trace(MvxTraceLevel level, string tag, string message, params object[] args)
         {
-            try
-            {
-            }
-            catch (FormatException)
-            {
-                Trace(MvxTraceLevel.Error, tag, "Exception during trace of {0} {1}", level, message);
-            }
         }
     }
 }
